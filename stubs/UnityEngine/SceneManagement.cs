@@ -20,6 +20,8 @@ public static class SceneManager
         if (next == null) return;
         Engine.objects.Clear();
         Engine.dying.Clear();
+        Engine.started.Clear();
+        Engine.touching.Clear();
         loaded = next;
         next = null;
         scenes[loaded]();

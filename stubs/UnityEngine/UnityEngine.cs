@@ -186,8 +186,8 @@ public static class Engine
 {
     public static List<GameObject> objects = new();
     internal static Dictionary<GameObject, float> dying = new();
-    static HashSet<Component> started = new();
-    static HashSet<(Collider2D, Collider2D)> touching = new();
+    internal static HashSet<Component> started = new();
+    internal static HashSet<(Collider2D, Collider2D)> touching = new();
     internal static IEnumerable<Collider2D> Colliders() => objects.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null);
     static IEnumerable<MonoBehaviour> Scripts(GameObject obj) => obj.components.OfType<MonoBehaviour>();
 
