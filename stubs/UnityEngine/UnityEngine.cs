@@ -161,8 +161,6 @@ public static class Application
     public static void Quit() => isQuitting = true;
 }
 
-public class Random { }
-
 public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
 public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
