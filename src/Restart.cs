@@ -12,7 +12,7 @@ public class Restart : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(Input.anyKey)//按鍵回主選單
+        if(Input.anyKeyDown)//按鍵回主選單
       {
           // Any held key or mouse button returns to the Open scene on the first frame it is down.
           SceneManager.LoadScene ("Open");

@@ -157,8 +157,8 @@ public class GameTests
     [Fact]
     public void GameOverWaitsForAnyKey()
     {
-        Load("GameOver");
-        Play(3);
+        Load("LevelOne");
+        Play(99, KeyCode.RightArrow);
         Assert.Equal("GameOver", SceneManager.loaded);
         Play(1, KeyCode.F);
         Assert.Equal("Open", SceneManager.loaded);
