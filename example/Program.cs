@@ -36,7 +36,7 @@ public static class Program
             script.xForce = 100;
             script.maxSpeedX = 5;
             script.yForce = 500;
-            script.distance = 0.1f;
+            script.distance = 0.5f;
             script.groundLayer = 1 << 8;
 
             var monster = Place(new GameObject("Monster"), 5, 0);

@@ -138,10 +138,10 @@ public void Shoot()//子彈算砲彈方向的
         {
             horizontalDirection = Input.GetAxis(HORIZONTAL);
 
-            // With no input on the ground both velocity parts are set to 0, stopping the player
-            // dead, since the expression multiplies by zero.
+            // With no input on the ground the horizontal velocity is set to 0, stopping the player
+            // dead, since the expression multiplies by zero; vertical velocity is kept.
             if (horizontalDirection == 0)
-                playerRigidbody2D.velocity = new Vector2(xForce * (horizontalDirection * 0.5f), 0);
+                playerRigidbody2D.velocity = new Vector2(xForce * (horizontalDirection * 0.5f), playerRigidbody2D.velocity.y);
             else
                 playerRigidbody2D.AddForce(new Vector2(xForce * horizontalDirection, 0));
         }
