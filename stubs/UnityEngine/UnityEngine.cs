@@ -172,7 +172,7 @@ public static class Input
     // The host sets the keys held in each frame.
     public static HashSet<KeyCode> held = new();
     static HashSet<KeyCode> last = new();
-    public static bool anyKeyDown => !held.IsSubsetOf(last);
+    public static bool anyKeyDown => held.Any(GetKeyDown);
     public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !last.Contains(key);
     public static float GetAxis(string axisName) =>
         (held.Contains(KeyCode.RightArrow) ? 1 : 0) - (held.Contains(KeyCode.LeftArrow) ? 1 : 0);
