@@ -74,8 +74,7 @@ public class Transform
 public class Rigidbody2D : Component
 {
     public Vector2 velocity;
-    public float mass = 1;
-    public void AddForce(Vector2 force) => velocity = velocity + force * (Time.deltaTime / mass);
+    public void AddForce(Vector2 force) => velocity = velocity + force * Time.deltaTime;
 }
 
 public class Collider2D : Component
