@@ -65,13 +65,13 @@ public class Monster : MonoBehaviour
         }
         // Needs an object named PlayerPrefab in the scene every frame; the chase step is a fixed
         // 0.05 per frame, so speed depends on frame rate.
-        GameObject play = GameObject.Find("PlayerPrefab");//怪物追角色
+        GameObject player = GameObject.Find("PlayerPrefab");//怪物追角色
 
-        if(transform.position.x < play.transform.position.x)//角色左側
+        if(transform.position.x < player.transform.position.x)//角色左側
         {
             transform.position += new Vector3(0.05f,0,0);
         }
-        else if(transform.position.x > play.transform.position.x)//角色右側
+        else if(transform.position.x > player.transform.position.x)//角色右側
         {
             transform.position += new Vector3(-0.05f,0,0);
         }
