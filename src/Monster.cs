@@ -9,7 +9,7 @@ public class Monster : MonoBehaviour
 
     public int life = 10;//怪物血量設定
     public float time;   //怪物跳躍設定
-    System.Random r = new System.Random();
+    System.Random random = new System.Random();
 
     void Start()
     {
