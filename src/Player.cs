@@ -56,7 +56,7 @@ public class Player : MonoBehaviour
 /// </summary>
 public void Shoot()//子彈算砲彈方向的
 {
-    GameObject Obj =Instantiate(Bullet, ShootPoint.transform);
+    GameObject bullet =Instantiate(Bullet, ShootPoint.transform);
 
     if(horizontalDirection > 0)
     {
@@ -67,9 +67,9 @@ public void Shoot()//子彈算砲彈方向的
         face =-1;
     }
     // 1000 units of force sideways; the bullet is removed after 3 seconds whether or not it hits.
-    Obj.GetComponent<Rigidbody2D>().AddForce(new Vector2(face*1000,0));//加上初速
+    bullet.GetComponent<Rigidbody2D>().AddForce(new Vector2(face*1000,0));//加上初速
     
-    Destroy(Obj,3);
+    Destroy(bullet,3);
 }
 
     // 控制水平速度
