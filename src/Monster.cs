@@ -26,9 +26,9 @@ public class Monster : MonoBehaviour
             {
                 life--;//扣除怪物一條血
 
-                GameObject sound1 = Instantiate(HitSound);//掛上音效
+                GameObject sound = Instantiate(HitSound);//掛上音效
                
-                Destroy(sound1,1);
+                Destroy(sound,1);
              }
               else//碰到怪物直接結束
               {
@@ -42,8 +42,8 @@ public class Monster : MonoBehaviour
             // is counted a single time before this monster is destroyed.
             if(life==0)//怪物血量歸0死掉
             {
-                GameObject sound2 = Instantiate(DieSound);
-                Destroy(sound2,2);
+                GameObject sound = Instantiate(DieSound);
+                Destroy(sound,2);
                 GameObject.Find("GameManager").GetComponent<GameManager>().score++;//被子彈打死同樣計算怪物數量加上去
                 Destroy(gameObject);
             }

@@ -101,8 +101,8 @@ public void Shoot()//子彈算砲彈方向的
         {
            playerRigidbody2D.AddForce(Vector2.up * yForce);//上升
 
-            GameObject sound3 = Instantiate(jumpSound);//音效
-            Destroy(sound3, 1);
+            GameObject sound = Instantiate(jumpSound);//音效
+            Destroy(sound, 1);
         }
     }
 
